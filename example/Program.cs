@@ -23,8 +23,8 @@ public static class Program
 
 			var clones = Scene.Objects.Where(o => o.name.EndsWith("(Clone)")).GroupBy(o => o.name).Select(g => g.Key + " x" + g.Count());
 			var heights = grid.Blocks.Cast<Transform>().Select(b => b.position.y).ToList();
-			Console.WriteLine($"{word}: {scoring.GetComponent<Text>().text} | party {villager.GetComponent<Animator>().GetBool("Party")}" +
-				$" {villager.m_ThisAIRig.AI.WorkingMemory.GetItem<bool>("isPartying")} | {string.Join(", ", clones)} | " +
+			Console.WriteLine($"{word}: {scoring.GetComponent<Text>().text} | party {villager.GetComponent<Animator>().GetBool("Party")}, " +
+				$"isPartying {villager.m_ThisAIRig.AI.WorkingMemory.GetItem<bool>("isPartying")} | {string.Join(", ", clones)} | " +
 				$"radial waves {grid.RadialWaves.Count} | blocks {heights.Min():0.00} to {heights.Max():0.00}");
 		}
 	}
