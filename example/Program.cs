@@ -38,7 +38,7 @@ public static class Program
 
 		var scoring = new GameObject("Score").AddComponent<Scoring>();
 		scoring.gameObject.AddComponent<Text>();
-		scoring.Playaa = player;
+		scoring.Player = player;
 		scoring.stars = Prefab("stars");
 		scoring.cherry = Prefab("cherry");
 		scoring.rainbow = Prefab("rainbow");

@@ -6,7 +6,7 @@ public class Scoring : MonoBehaviour {
     int Combo;
 
     public int Rad;
-    public GameObject Playaa;
+    public GameObject Player;
 
     public GameObject stars;
     public GameObject cherry;
@@ -40,24 +40,23 @@ public class Scoring : MonoBehaviour {
         if(Combo % 3 == 0 )
         {
             if(Rad == 1) {
-                Instantiate(stars, Playaa.transform.position,Quaternion.identity);         
+                Instantiate(stars, Player.transform.position,Quaternion.identity);         
             }
             if (Rad == 2){
-                Instantiate(cherry, Playaa.transform.position, Quaternion.Euler(new Vector3(-90,0,0)));
+                Instantiate(cherry, Player.transform.position, Quaternion.Euler(new Vector3(-90,0,0)));
             }
             if (Rad == 3){
-                Instantiate(rainbow, Playaa.transform.position, Quaternion.identity);
+                Instantiate(rainbow, Player.transform.position, Quaternion.identity);
             }
             if (Rad >= 4) {
-                Instantiate(stars, Playaa.transform.position, Quaternion.identity);
-                Instantiate(rainbow, Playaa.transform.position, Quaternion.identity);
-                Instantiate(cherry, Playaa.transform.position, Quaternion.Euler(new Vector3(-90, 0, 0)));
+                Instantiate(stars, Player.transform.position, Quaternion.identity);
+                Instantiate(rainbow, Player.transform.position, Quaternion.identity);
+                Instantiate(cherry, Player.transform.position, Quaternion.Euler(new Vector3(-90, 0, 0)));
 
-                int ComboComboChni = Random.Range(0, 10);
-                if (ComboComboChni > 6.5f)
+                if (Random.Range(0, 10) > 6.5f)
                 {
                     float randomRad = Random.Range(0, 2 * Mathf.PI);
-                    Instantiate(boat, Playaa.transform.position + new Vector3(Mathf.Cos(randomRad),0, Mathf.Sin(randomRad)) * 10, Quaternion.identity);
+                    Instantiate(boat, Player.transform.position + new Vector3(Mathf.Cos(randomRad),0, Mathf.Sin(randomRad)) * 10, Quaternion.identity);
                 }
             }
             Rad += 1;

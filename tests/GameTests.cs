@@ -18,7 +18,7 @@ public class GameTests
 	}
 
 	string Hud => scoring.GetComponent<Text>().text;
-	Vector3 Player => scoring.Playaa.transform.position;
+	Vector3 Player => scoring.Player.transform.position;
 	static GameObject[] Clones(string name) => Scene.Objects.Where(o => o.name == name + "(Clone)").ToArray();
 	static void Play(int frames) { for (int i = 0; i < frames; i++) Scene.Frame(Program.FrameLength); }
 	void Hit(int times) { for (int i = 0; i < times; i++) { scoring.Score(); Play(1); } }
