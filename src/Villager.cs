@@ -5,14 +5,14 @@ public class Villager : MonoBehaviour
 {
     public GameObject target;
     GameObject clone;
-    public GameObject scorereerer;
+    public GameObject score;
 
     bool heartExist = false;
 
     public AIRig m_ThisAIRig = null;
     // Use this for initialization
     void Start () {
-        scorereerer = GameObject.Find("Score");
+        score = GameObject.Find("Score");
 
         //Getting the reference to the RAIN AI component
         m_ThisAIRig = this.GetComponentInChildren<AIRig>();
@@ -21,7 +21,7 @@ public class Villager : MonoBehaviour
     // Update is called once per frame
     void Update () {
         Animator thisAnim = GetComponent<Animator>();
-        if(scorereerer.GetComponent<Scoring>().Rad > 2) {
+        if(score.GetComponent<Scoring>().Rad > 2) {
             thisAnim.SetBool("Party", true);
             m_ThisAIRig.AI.WorkingMemory.SetItem<bool>("isPartying", true);
         } else {
