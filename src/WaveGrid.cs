@@ -78,8 +78,8 @@ public class WaveGrid : MonoBehaviour
                 {
                     Vector3 dist = (wave.transform.position - transform.position) / transform.lossyScale.x;
 
-                    y += GuassianDistribution(Blocks[x, z].localPosition.x, dist.x, Blocks[x, z].localPosition.z, dist.z, wave.Radius, wave.Height);
-                    y -= GuassianDistribution(Blocks[x, z].localPosition.x, dist.x, Blocks[x, z].localPosition.z, dist.z, wave.Radius / 2, wave.Height);
+                    y += GaussianDistribution(Blocks[x, z].localPosition.x, dist.x, Blocks[x, z].localPosition.z, dist.z, wave.Radius, wave.Height);
+                    y -= GaussianDistribution(Blocks[x, z].localPosition.x, dist.x, Blocks[x, z].localPosition.z, dist.z, wave.Radius / 2, wave.Height);
                 }
                 Blocks[x, z].position = new Vector3(pos.x, y, pos.z);
             }
@@ -87,7 +87,7 @@ public class WaveGrid : MonoBehaviour
     }
 
     // https://en.wikipedia.org/wiki/Gaussian_function#Two-dimensional_Gaussian_function
-    float GuassianDistribution(float x, float x_0, float z, float z_0, float sigmaSquared, float amplitude)
+    float GaussianDistribution(float x, float x_0, float z, float z_0, float sigmaSquared, float amplitude)
     {
         return amplitude * Mathf.Exp(-(Mathf.Pow(x - x_0, 2) / (2 * sigmaSquared) + Mathf.Pow(z - z_0, 2) / (2 * sigmaSquared)));
     }
